@@ -10,10 +10,8 @@ namespace MdtEnvironmentAutomation.Common
     /// Loads assemblies from embedded resources and keeps them keyed by full name so that a resolve
     /// handler can look them up.
     /// </summary>
-    public class EmbeddedAssembly
+    public static partial class EmbeddedAssembly
     {
-        private static readonly Dictionary<string, Assembly> dic = new Dictionary<string, Assembly>();
-
         public static void Load(string embeddedResource)
         {
             Assembly assm = Assembly.GetExecutingAssembly();
@@ -34,18 +32,8 @@ namespace MdtEnvironmentAutomation.Common
                 Assembly asm = Assembly.Load(data);
                 
                 // Add throws if the same assembly is loaded twice.
-                dic.Add(asm.FullName, asm);
+                EmbeddedLibraries.Add(asm.FullName, asm);
             }
-        }
-
-        public static Assembly Get(string assemblyFullName)
-        {
-            if (dic == null || dic.Count == 0)
-            {
-                return null;
-            }
-
-            return dic.ContainsKey(assemblyFullName) ? dic[assemblyFullName] : null;
         }
 
         public static bool CopyEmbeddedAssembly(string resource, string destination)

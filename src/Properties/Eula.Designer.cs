@@ -9,7 +9,7 @@ namespace MdtEnvironmentAutomation.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Eula {
+    public partial class Eula {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

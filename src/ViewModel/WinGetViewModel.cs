@@ -1,4 +1,4 @@
-using MdtEnvironmentAutomation.Command.WinGetCommand;
+using static MdtEnvironmentAutomation.Command.WinGetCommand;
 using System.Windows;
 using System.Windows.Input;
 

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using MdtEnvironmentAutomation.Common;
 using MdtEnvironmentAutomation.Contract.Impl;
 using MdtEnvironmentAutomation.View;
-using MdtEnvironmentAutomation.View.WizardContent;
 using MdtEnvironmentAutomation.ViewModel;
 using MdtEnvironmentAutomation.ViewModel.DeploymentShareInitialization;
 using _Logger;

@@ -1,4 +1,4 @@
-using MdtEnvironmentAutomation.Command.DeploymentShareInitialization.ImportOsCommand;
+using static MdtEnvironmentAutomation.Command.DeploymentShareInitialization.ImportOsCommand;
 
 namespace MdtEnvironmentAutomation.ViewModel.DeploymentShareInitialization
 {

@@ -1,4 +1,4 @@
-using MdtEnvironmentAutomation.Command.DeploymentShareInitialization.IntegrateHzAppCommand;
+using static MdtEnvironmentAutomation.Command.DeploymentShareInitialization.IntegrateHzAppCommand;
 
 namespace MdtEnvironmentAutomation.ViewModel.DeploymentShareInitialization
 {

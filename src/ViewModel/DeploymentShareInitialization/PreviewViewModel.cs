@@ -1,4 +1,4 @@
-using MdtEnvironmentAutomation.Command.DeploymentShareInitialization.PreviewCommand;
+using static MdtEnvironmentAutomation.Command.DeploymentShareInitialization.PreviewCommand;
 using MdtEnvironmentAutomation.Model;
 using System.Collections.ObjectModel;
 

@@ -1,4 +1,4 @@
-using MdtEnvironmentAutomation.Command.RequiredApplication.AdkInstallOptionCommand;
+using static MdtEnvironmentAutomation.Command.RequiredApplication.AdkInstallOptionCommand;
 using MdtEnvironmentAutomation.Common;
 using MdtEnvironmentAutomation.Model;
 

@@ -1,4 +1,4 @@
-using MdtEnvironmentAutomation.Command.RequiredApplication.MdtInstallOptionCommand;
+using static MdtEnvironmentAutomation.Command.RequiredApplication.MdtInstallOptionCommand;
 using MdtEnvironmentAutomation.Common;
 using MdtEnvironmentAutomation.Model;
 

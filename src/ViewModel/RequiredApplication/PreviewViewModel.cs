@@ -1,4 +1,4 @@
-using MdtEnvironmentAutomation.Command.RequiredApplication.PreviewInstallOptionCommand;
+using static MdtEnvironmentAutomation.Command.RequiredApplication.PreviewInstallOptionCommand;
 using MdtEnvironmentAutomation.Model;
 using MdtEnvironmentAutomation.Properties;
 using System.Collections.ObjectModel;

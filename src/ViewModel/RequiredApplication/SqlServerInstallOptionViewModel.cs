@@ -1,4 +1,4 @@
-using MdtEnvironmentAutomation.Command.RequiredApplication.SqlServerInstallOptionCommand;
+using static MdtEnvironmentAutomation.Command.RequiredApplication.SqlServerInstallOptionCommand;
 using MdtEnvironmentAutomation.Common;
 using MdtEnvironmentAutomation.Model;
 

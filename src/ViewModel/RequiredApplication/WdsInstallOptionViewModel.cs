@@ -1,5 +1,5 @@
 using _Logger;
-using MdtEnvironmentAutomation.Command.RequiredApplication.WdsServerInstallOptionCommand;
+using static MdtEnvironmentAutomation.Command.RequiredApplication.WdsServerInstallOptionCommand;
 using MdtEnvironmentAutomation.Common;
 using MdtEnvironmentAutomation.Properties;
 

@@ -1,4 +1,4 @@
-using MdtEnvironmentAutomation.Command.RequiredApplication.WinPeServerInstallOptionCommand;
+using static MdtEnvironmentAutomation.Command.RequiredApplication.WinPeServerInstallOptionCommand;
 using MdtEnvironmentAutomation.Common;
 using MdtEnvironmentAutomation.Model;
 using System;

@@ -1,0 +1,28 @@
+// Stand-in for Microsoft.WindowsAPICodePack.Shell.dll's open dialog, which no registry serves.
+// It hands on to WPF's own Microsoft.Win32.OpenFolderDialog.
+using Microsoft.Win32;
+
+namespace Microsoft.WindowsAPICodePack.Dialogs
+{
+    /// <summary>
+    /// Picks a folder; its callers only set IsFolderPicker.
+    /// </summary>
+    public class CommonOpenFileDialog
+    {
+        public bool IsFolderPicker { get; set; }
+
+        public string FileName { get; private set; }
+
+        public CommonFileDialogResult ShowDialog()
+        {
+            var dialog = new OpenFolderDialog();
+            if (dialog.ShowDialog() != true)
+            {
+                return CommonFileDialogResult.Cancel;
+            }
+
+            FileName = dialog.FolderName;
+            return CommonFileDialogResult.Ok;
+        }
+    }
+}
