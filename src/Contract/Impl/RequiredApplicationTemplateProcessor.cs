@@ -71,6 +71,10 @@ namespace MdtEnvironmentAutomation.Contract.Impl
                             }
                         }
                         break;
+                    case TaskType.WDS:
+                        // An unticked box skips the role install.
+                        task.Skip = !condition.WdsInstallOption.InstallWds;
+                        break;
                     case TaskType.MDT:
                         task.Skip = condition.MdtInstallOption.BasicInstallOption.GetSkipValue();
                         if (IsLocalInstallerOptionSelected(condition.MdtInstallOption.BasicInstallOption))

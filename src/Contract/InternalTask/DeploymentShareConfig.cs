@@ -26,7 +26,7 @@ namespace MdtEnvironmentAutomation.Contract.InternalTask
         /// temp path.
         /// </summary>
         private readonly string _sysTempFolder = Path.Combine(Path.GetTempPath(), "vmDrivers");
-        private static string _deploymentShareLocalPath;
+        private string _deploymentShareLocalPath;
         private readonly OsInfoHelper _osInfo;
         /// <summary>
         /// Initializes a new instance of the <see cref="DeploymentShareConfig"/> class.
@@ -40,8 +40,7 @@ namespace MdtEnvironmentAutomation.Contract.InternalTask
 
         private string GetDeploymentShareLocalPath()
         {
-            // The field is static, so the path resolved from the first DsName is reused by every
-            // later instance in the process.
+            // Resolved once per instance from this task's DsName.
             if (string.IsNullOrEmpty(_deploymentShareLocalPath))
                 return _deploymentShareLocalPath = _osInfo.GetDeploymentShareLocalPath(_dictionary["DsName"]);
             return _deploymentShareLocalPath;
