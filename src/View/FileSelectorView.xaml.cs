@@ -43,8 +43,9 @@ namespace MdtEnvironmentAutomation.View
         public FileSelectorView()
         {
             InitializeComponent();
-            // Bindings inside the control's XAML resolve against this control's own properties.
-            DataContext = this;
+            // Bindings inside the control's XAML resolve against this control's own properties,
+            // while the control itself keeps its parent's DataContext for the bindings set on it.
+            Root.DataContext = this;
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Windows;
+using MdtEnvironmentAutomation.ViewModel;
 
 namespace MdtEnvironmentAutomation.View
 {
@@ -11,6 +12,11 @@ namespace MdtEnvironmentAutomation.View
         public InstallWinGet()
         {
             InitializeComponent();
+        }
+
+        private void CancelBtn_OnClick(object sender, RoutedEventArgs e)
+        {
+            ((WinGetViewModel)DataContext).DoCancelCommand(this);
         }
 
         /// <summary>

@@ -15,10 +15,10 @@ namespace MdtEnvironmentAutomation.ViewModel
         private string _desktopAppInstallerPath;
         private string _desktopAppLicensePath;
         /// <summary>
-        /// The getters are protected, so outside code reaches the cancel action only through
-        /// DoCancelCommand.
+        /// The view binds InstallCommand. CancelCommand's getter is protected, so outside code
+        /// reaches the cancel action only through DoCancelCommand.
         /// </summary>
-        public ICommand InstallCommand { protected get; set; }
+        public ICommand InstallCommand { get; set; }
         public ICommand CancelCommand { protected get; set; }
 
         public string VclibsPath

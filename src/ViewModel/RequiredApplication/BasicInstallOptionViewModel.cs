@@ -49,13 +49,14 @@ namespace MdtEnvironmentAutomation.ViewModel.RequiredApplication
             }
         }
         /// <summary>
-        /// Writes the backing fields directly, so no PropertyChanged is raised. Any earlier choice,
-        /// including Skip, becomes LocalInstaller.
+        /// Writes the backing fields directly, so no PropertyChanged is raised. Only a WinGet choice
+        /// becomes LocalInstaller; a Skip set by an installed-product check stays.
         /// </summary>
         public void DisableWinGetOption()
         {
             _wingetInstalled = false;
-            _installOption = InstallOption.LocalInstaller;
+            if (_installOption == InstallOption.Winget)
+                _installOption = InstallOption.LocalInstaller;
         }
         /// <summary>
         /// Locks every choice and sets Skip. No notification is raised, so call it before the view

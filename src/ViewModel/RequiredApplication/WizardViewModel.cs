@@ -28,8 +28,8 @@ namespace MdtEnvironmentAutomation.ViewModel.RequiredApplication
             Preview = new PreviewViewModel(this);
             Logger.Write(LogLevel.Information, "WinGet install option is disabled for required applications");
             // Runs after every page is built. For the four BasicInstallOption pages it hides
-            // WinGet and sets LocalInstaller, replacing any Skip set by an installed-product
-            // check.
+            // WinGet and turns a WinGet choice into LocalInstaller, keeping any Skip set by an
+            // installed-product check.
             DisableWingetOption();
         }
 
