@@ -1,5 +1,5 @@
-# Shared functions of the task scripts. This runs before every task script and its output is piped
-# into it, so it only defines functions and prints nothing.
+# Shared functions of the task scripts. This runs before every task script, in the same session, and
+# only defines functions.
 
 # Imports the MDT PowerShell module from the folder that MDT records as its install folder.
 function Import-MdtModule {

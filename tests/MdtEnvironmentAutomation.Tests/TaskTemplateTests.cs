@@ -59,17 +59,17 @@ public class TaskTemplateTests
         }
     }
 
+    private static string Recorder(string name)
+    {
+        var path = Path.Combine(Directory.CreateTempSubdirectory().FullName, name);
+        File.WriteAllText(path, "#!/bin/sh\necho \"$@\" > \"$0.args\"\n");
+        File.SetUnixFileMode(path, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        return path;
+    }
+
     [Fact]
     public void RequiredApplicationSequenceRunsTheAdkInstallerAndNoSkippedTask()
     {
-        var folder = Directory.CreateTempSubdirectory().FullName;
-        string Recorder(string name)
-        {
-            var path = Path.Combine(folder, name);
-            File.WriteAllText(path, "#!/bin/sh\necho \"$@\" > \"$0.args\"\n");
-            File.SetUnixFileMode(path, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
-            return path;
-        }
         var adkSetup = Recorder("adksetup");
         var otherSetup = Recorder("othersetup");
         var sequence = LoadTemplate("RequiredApplication");
@@ -86,6 +86,22 @@ public class TaskTemplateTests
         Assert.False(File.Exists(otherSetup + ".args"));
         Assert.Contains(updates, update => update.Message == sequence.Tasks.Single(task => task.TaskType == TaskType.ADK).Name);
         Assert.Contains(updates, update => update.SubTaskMessage == MdtEnvAutomation.progressbar_sub_task_install_text + " Windows ADK");
+    }
+
+    [Fact]
+    public void AFailedTaskStopsTheSequenceAndFailsIt()
+    {
+        var adkSetup = Recorder("adksetup");
+        var sequence = LoadTemplate("RequiredApplication");
+        var configuration = sequence.Tasks.Single(task => task.Action.Type == TaskActionType.InternalClass);
+        configuration.Action.MethodName = "Missing";
+        var adk = sequence.Tasks.Single(task => task.TaskType == TaskType.ADK);
+        adk.Action.ParamDictionary = new() { { "InstallerPath", adkSetup } };
+        sequence.Tasks = new() { configuration, adk };
+
+        Assert.False(Run(sequence));
+
+        Assert.False(File.Exists(adkSetup + ".args"));
     }
 
     [Fact]

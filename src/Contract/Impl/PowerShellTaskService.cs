@@ -47,10 +47,11 @@ namespace MdtEnvironmentAutomation.Contract.Impl
                         // present in the runspace before the task script is added.
                         ps.AddScript(ResourceHelper.ReadContentFromResource(_commonScriptPath));
                         ps.Invoke();
+                        // The common script leaves the pipeline, so it runs once and its output is
+                        // not piped into the task script.
+                        ps.Commands.Clear();
                     }
 
-                    // The earlier command is still in the pipeline when the script is added, so it
-                    // is part of the second Invoke as well.
                     ps.AddScript(script);
 
                     if (psArgsDict != null)
@@ -114,6 +115,7 @@ namespace MdtEnvironmentAutomation.Contract.Impl
                             {
                                 ps.AddScript(ResourceHelper.ReadContentFromResource(_commonScriptPath));
                                 ps.Invoke();
+                                ps.Commands.Clear();
                             }
 
                             ps.AddScript(script);
@@ -153,6 +155,7 @@ namespace MdtEnvironmentAutomation.Contract.Impl
                     {
                         ps.AddScript(ResourceHelper.ReadContentFromResource(_commonScriptPath));
                         ps.Invoke();
+                        ps.Commands.Clear();
                     }
                     ps.AddScript(script);
                     Collection<PSObject> results = ps.Invoke();
@@ -182,15 +185,15 @@ namespace MdtEnvironmentAutomation.Contract.Impl
 
                         using (PowerShell ps = PowerShell.Create())
                         {
-                            // The common script runs here before Runspace is assigned, so it runs
-                            // in a local default runspace and its definitions do not reach the
-                            // out-of-process command.
+                            // The runspace is assigned first, so the common script's definitions
+                            // reach the out-of-process command.
+                            ps.Runspace = runspace;
                             if (!string.IsNullOrEmpty(_commonScriptPath))
                             {
                                 ps.AddScript(ResourceHelper.ReadContentFromResource(_commonScriptPath));
                                 ps.Invoke();
+                                ps.Commands.Clear();
                             }
-                            ps.Runspace = runspace;
                             ps.AddScript(command);
                             Collection<PSObject> results = ps.Invoke();
 

@@ -54,14 +54,15 @@ namespace MdtEnvironmentAutomation.Contract.Impl
                                 var psService = new PowerShellTaskService();
                                 psService.SetCommonScriptPath(CommonInfo.CommonScript);
 
-                                // The bool result is ignored, so a failed script does not stop the
-                                // sequence or change what Execute returns.
-                                psService.ExecuteScript(
+                                // A failed script stops the sequence, and Execute reports the
+                                // failure.
+                                if (!psService.ExecuteScript(
                                     task.Action.ScriptName,
                                     task.Action.ParamDictionary,
                                     PsExecutionMessageEventHandler,
                                     task.Action.Enable64Bit
-                                );
+                                ))
+                                    return false;
                                 break;
                             case TaskActionType.InternalClass:
                                 var className = task.Action.ClassName;
@@ -71,9 +72,9 @@ namespace MdtEnvironmentAutomation.Contract.Impl
                                 UpdateProgress((int)taskProgress, taskName, string.Empty);
 
                                 var internalClassService = new InternalClassTaskService();
-                                // Like the PowerShell case, a false result does not stop later
-                                // tasks.
-                                internalClassService.Execute(className, methodName, taskParamDict);
+                                // Like the PowerShell case, a false result stops later tasks.
+                                if (!internalClassService.Execute(className, methodName, taskParamDict))
+                                    return false;
 
                                 break;
                         }
