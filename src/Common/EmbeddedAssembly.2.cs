@@ -40,10 +40,13 @@ namespace MdtEnvironmentAutomation.Common
         {
             try
             {
-                // Here the resource name must be fully qualified; a missing resource gives null
-                // and an empty file is written.
+                // Here the resource name must be fully qualified; a missing resource fails before
+                // the destination is touched.
                 using (var resourceToSave = Assembly.GetExecutingAssembly().GetManifestResourceStream(resource))
                 {
+                    if (resourceToSave == null)
+                        throw new FileNotFoundException(resource + " is not found in Embedded Resources.");
+
                     // The attributes are reset first because File.Delete fails on read-only files.
                     if (File.Exists(destination))
                     {

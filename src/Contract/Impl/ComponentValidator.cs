@@ -67,9 +67,9 @@ namespace MdtEnvironmentAutomation.Contract.Impl
                 foreach (var filePath in filePaths)
                 {
                     var checksum = OsInfoHelper.GetFileSha1Checksum(filePath);
-                    // Any element in the whole whitelist whose text contains the checksum counts
-                    // as a match, not just the hash elements under this component.
-                    var currentNode = _whitelistDocument.SelectSingleNode($"//*[text()[contains(.,'{checksum}')]]");
+                    // Only an element under this component whose text contains the checksum
+                    // counts as a match.
+                    var currentNode = _whitelistDocument.SelectSingleNode($"/whitelist/{component}//*[text()[contains(.,'{checksum}')]]");
 
                     if (currentNode == null)
                     {

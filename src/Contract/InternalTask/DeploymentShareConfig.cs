@@ -84,8 +84,8 @@ namespace MdtEnvironmentAutomation.Contract.InternalTask
         /// </summary>
         public void UpdateCustomSettingsIni()
         {
-            // TimeZoneName comes from the local standard name, for example "Pacific Standard
-            // Time", so it matches the machine running this tool.
+            // TimeZoneName is the local zone's ID, for example "Pacific Standard Time", which is
+            // English whatever the display language, so it matches the machine running this tool.
             var attriDictionary = new Dictionary<string, string>
             {
                 {"OSInstall", "Y"},
@@ -105,7 +105,7 @@ namespace MdtEnvironmentAutomation.Contract.InternalTask
                 {"SkipSummary", "YES"},
                 {"JoinWorkgroup", "WORKGROUP"},
                 {"SkipTimeZone", "Yes"},
-                {"TimeZoneName", TimeZone.CurrentTimeZone.StandardName},
+                {"TimeZoneName", TimeZoneInfo.Local.Id},
                 {"_SMSTSOrgName", "org_name"}
             };
             UpdateIni(Path.Combine(GetDeploymentShareLocalPath(),

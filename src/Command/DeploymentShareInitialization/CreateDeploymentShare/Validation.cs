@@ -18,7 +18,7 @@ internal class Validation
     {
         try
         {
-            var domain = Domain.GetComputerDomain();
+            using var domain = Domain.GetComputerDomain();
 
             if (domain == null)
                 return false;
@@ -71,8 +71,8 @@ internal class Validation
             return false;
         }
 
-        // prevent duplicate device root.
-        if (!os.GetAllDeploymentShareLocalPath().Any(root => Path.Combine(root) == Path.Combine(input))) return true;
+        // prevent duplicate device root; Windows paths ignore letter case.
+        if (!os.GetAllDeploymentShareLocalPath().Any(root => string.Equals(Path.Combine(root), Path.Combine(input), StringComparison.OrdinalIgnoreCase))) return true;
 
         message = MdtEnvAutomation.ds_path_err_2;
         return false;
