@@ -101,11 +101,10 @@ namespace MdtEnvironmentAutomation.ViewModel
                     Owner = Application.Current.MainWindow,
                 };
                 // ShowDialog returns a nullable bool, and null counts as false. Closing the wizard
-                // without a result disables step 2 and clears step 1's Finished, even if both were
-                // set at start.
+                // without a result keeps step 2 and step 1's Finished as they were.
                 bool result = requiredApplicationView.ShowDialog().GetValueOrDefault();
-                deploymentShareInit.Enabled = result;
-                requiredApplication.Finished = result;
+                deploymentShareInit.Enabled |= result;
+                requiredApplication.Finished |= result;
             }, canExecute => { return true; });
 
             deploymentShareInit.ActionCommand = new RelayCommand(execute =>

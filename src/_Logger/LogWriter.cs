@@ -139,7 +139,8 @@ namespace _Logger
                     return;
 
                 // The file is opened in append mode for each entry and closed straight away, so no
-                // handle stays open between writes.
+                // handle stays open between writes; one thread writes at a time.
+                lock (m_objLogWriterLock)
                 using (StreamWriter streamWriter = new StreamWriter(this.LogFilePath, true))
                 {
                     LogEntry objLogEntry = new LogEntry(eLogEntryLevel, objMessage);

@@ -8,9 +8,9 @@ using Microsoft.Win32.SafeHandles;
 namespace NtApiDotNet
 {
     /// <summary>
-    /// An open file handle, as New-NtFile writes it.
+    /// An open file handle, as New-NtFile writes it; Dispose closes it.
     /// </summary>
-    public class NtFile
+    public class NtFile : IDisposable
     {
         private const uint FsctlSetReparsePoint = 0x000900A4;
 
@@ -31,6 +31,11 @@ namespace NtApiDotNet
             {
                 throw new Win32Exception(Marshal.GetLastWin32Error());
             }
+        }
+
+        public void Dispose()
+        {
+            _handle.Dispose();
         }
 
         [DllImport("kernel32.dll", SetLastError = true)]

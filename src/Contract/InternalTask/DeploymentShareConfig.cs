@@ -371,7 +371,7 @@ namespace MdtEnvironmentAutomation.Contract.InternalTask
                     psCmd.AddParameter("Access", "GenericWrite, Synchronize");
                     psCmd.AddParameter("Disposition", "OpenIf");
 
-                    var file = psCmd.Invoke<NtFile>()[0];
+                    using var file = psCmd.Invoke<NtFile>()[0];
                     // The alias reparse data points at winget.exe inside the package install
                     // location returned by the 32-bit PowerShell query.
                     var buffer = new ExecutionAliasReparseBuffer(
