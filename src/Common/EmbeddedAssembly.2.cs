@@ -42,11 +42,8 @@ namespace MdtEnvironmentAutomation.Common
             {
                 // Here the resource name must be fully qualified; a missing resource fails before
                 // the destination is touched.
-                using (var resourceToSave = Assembly.GetExecutingAssembly().GetManifestResourceStream(resource))
+                using (var resourceToSave = ResourceHelper.OpenResource(resource))
                 {
-                    if (resourceToSave == null)
-                        throw new FileNotFoundException(resource + " is not found in Embedded Resources.");
-
                     // The attributes are reset first because File.Delete fails on read-only files.
                     if (File.Exists(destination))
                     {

@@ -34,7 +34,7 @@ namespace MdtEnvironmentAutomation.Common
             }
         }
 
-        private static Stream OpenResource(string name)
+        internal static Stream OpenResource(string name)
         {
             return Assembly.GetExecutingAssembly().GetManifestResourceStream(name)
                    ?? throw new FileNotFoundException(name + " is not found in Embedded Resources.");
