@@ -105,6 +105,29 @@ public class TaskTemplateTests
     }
 
     [Fact]
+    public void EachSettingsTaskUpdatesTheShareOfItsOwnDeploymentShareName()
+    {
+        // Get-MDTPersistentDrive, found on PATH, lists two shares as MDT lists its persistent drives.
+        var shares = new[] { Directory.CreateTempSubdirectory().FullName, Directory.CreateTempSubdirectory().FullName };
+        var bin = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllText(Path.Combine(bin, "Get-MDTPersistentDrive.ps1"),
+            $"[pscustomobject]@{{ Name = 'DS001'; Path = '{shares[0]}' }}; [pscustomobject]@{{ Name = 'DS002'; Path = '{shares[1]}' }}");
+        Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        var sequence = LoadTemplate("DeploymentShareInit");
+        sequence.Tasks = new() { sequence.Tasks.Single(task => task.Action.MethodName == "UpdateSettingsXml") };
+
+        foreach (var (share, dsName) in shares.Zip(new[] { "DS001", "DS002" }))
+        {
+            File.WriteAllText(Path.Combine(share, @"Control\Settings.xml"), "<Settings><SupportX86>True</SupportX86><SupportX64>False</SupportX64></Settings>");
+            sequence.Tasks[0].Action.ParamDictionary = new() { { "DsName", dsName } };
+
+            Assert.True(Run(sequence));
+
+            Assert.Contains("<SupportX86>False</SupportX86>", File.ReadAllText(Path.Combine(share, @"Control\Settings.xml")));
+        }
+    }
+
+    [Fact]
     public void DeploymentShareSequenceIntegratesHorizonApplicationsAndWritesTheUnattendFile()
     {
         var share = Directory.CreateTempSubdirectory().FullName;
