@@ -47,7 +47,8 @@ namespace MdtEnvironmentAutomation.View
             try
             {
                 using var regKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-                if (regKey.OpenSubKey(TopFirmwareKey, true) is null)
+                using var topKey = regKey.OpenSubKey(TopFirmwareKey, true);
+                if (topKey is null)
                     return false;
 
                 using (var subKey = regKey.OpenSubKey(Path.Combine(TopFirmwareKey, OsotKey), true))
@@ -76,24 +77,34 @@ namespace MdtEnvironmentAutomation.View
                 return;
             }
 
-            // The 64-bit view keeps the key in the same hive whether the process runs as 32-bit or
-            // 64-bit.
-            using var regKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-            using (var newRegKey = regKey.OpenSubKey(TopFirmwareKey, true) ?? regKey.CreateSubKey(TopFirmwareKey))
+            try
             {
-                // If the key cannot be opened or created, nothing is stored and the window stays
-                // open.
-                if (newRegKey is null)
-                    return;
-                using (var subKey = regKey.OpenSubKey(Path.Combine(TopFirmwareKey, OsotKey), true) ?? regKey.CreateSubKey(Path.Combine(TopFirmwareKey, OsotKey)))
+                // The 64-bit view keeps the key in the same hive whether the process runs as 32-bit or
+                // 64-bit.
+                using var regKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+                using (var newRegKey = regKey.OpenSubKey(TopFirmwareKey, true) ?? regKey.CreateSubKey(TopFirmwareKey))
                 {
-                    if (subKey is null)
+                    // If the key cannot be opened or created, nothing is stored and the window stays
+                    // open.
+                    if (newRegKey is null)
                         return;
-                    // Writes DWORD 1, which CheckIfEulaAccepted reads back as true on the next
-                    // start.
-                    subKey.SetValue(EulaValue, 1, RegistryValueKind.DWord);
-                    Close();
+                    using (var subKey = regKey.OpenSubKey(Path.Combine(TopFirmwareKey, OsotKey), true) ?? regKey.CreateSubKey(Path.Combine(TopFirmwareKey, OsotKey)))
+                    {
+                        if (subKey is null)
+                            return;
+                        // Writes DWORD 1, which CheckIfEulaAccepted reads back as true on the next
+                        // start.
+                        subKey.SetValue(EulaValue, 1, RegistryValueKind.DWord);
+                        Close();
+                    }
                 }
+            }
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is System.Security.SecurityException)
+            {
+                // Without write access to HKLM nothing is stored: the acceptance is not taken and
+                // the window stays open.
+                _accepted = false;
+                MessageBox.Show(ex.Message, Properties.Eula.message_title, MessageBoxButton.OK);
             }
         }
 
