@@ -105,7 +105,7 @@ namespace MdtEnvironmentAutomation.View
         /// </summary>
         private void SelectFolder()
         {
-            var folderDlg = new FolderBrowserDlg
+            using var folderDlg = new FolderBrowserDlg
             {
                 IsFolderPicker = true
             };
